@@ -37,11 +37,9 @@ public class PauseMenu : MonoBehaviour
         SwordControl swordControl = FindObjectOfType<SwordControl>();
 
         // This assumes a SwordControl exists whenever a PlayerDash does; it is looked up every
-        // frame.
+        // frame. Out of pause, SwordStyle decides whether the sword is on.
         if(isPaused()){
             swordControl.enabled = false;
-        }else{
-            swordControl.enabled = true;
         }
 
         

@@ -49,10 +49,8 @@ public class RoomMovement : MonoBehaviour
         // nearest-neighbour chain.
         allRooms.AddRange(InstantiateSingleRoom(bossRooms));
         allRooms.AddRange(InstantiateRooms(alwaysAppearRooms));
-        // Optional and random rooms are placed but not added to allRooms, so they get no paths and
-        // do not widen the walkable bounds.
-        InstantiateRandomPercentageOfRooms(optionalRooms, 0.5f);
-        InstantiateRandomNumberOfRooms(randomRooms, minRandomRooms, maxRandomRooms);
+        allRooms.AddRange(InstantiateRandomPercentageOfRooms(optionalRooms, 0.5f));
+        allRooms.AddRange(InstantiateRandomNumberOfRooms(randomRooms, minRandomRooms, maxRandomRooms));
 
         
 

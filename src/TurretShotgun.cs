@@ -82,17 +82,17 @@ public class TurretShotgun : MonoBehaviour
         // short of the upper edge.
         for (float angle = -arcAngle / 2; angle <= arcAngle / 2; angle += degreesPerBullet)
         {
-            // Each bullet's spawn rotation includes its spread angle, but the direction passed to
-            // the movement script is the unrotated baseDirection.
+            // Each bullet's spawn rotation and direction include its spread angle.
             Quaternion rotation = shootingPoint.rotation * Quaternion.Euler(0, 0, angle);
+            Vector2 direction = Quaternion.Euler(0, 0, angle) * baseDirection;
             GameObject bullet = Instantiate(bulletPrefab, shootingPoint.position, rotation);
             if (bullet.GetComponent<BulletMovement>() != null)
             {
-                bullet.GetComponent<BulletMovement>().SetBulletDirection(baseDirection.normalized);
+                bullet.GetComponent<BulletMovement>().SetBulletDirection(direction);
             }
             else if (bullet.GetComponent<BulletMovementPurple>() != null)
             {
-                bullet.GetComponent<BulletMovementPurple>().SetBulletDirection(baseDirection.normalized);
+                bullet.GetComponent<BulletMovementPurple>().SetBulletDirection(direction);
             }
         }
     }

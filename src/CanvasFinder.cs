@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CanvasFinder : MonoBehaviour
+{
+    public GameObject canvas;
+}

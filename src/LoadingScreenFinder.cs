@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LoadingScreenFinder : MonoBehaviour
+{
+    public GameObject loadingScreen;
+}
