@@ -57,6 +57,9 @@ static class H
     /// <summary>The z angle of a rotation, in degrees from -180 to 180.</summary>
     public static float Angle(Transform t) => Mathf.Atan2(t.right.y, t.right.x) * Mathf.Rad2Deg;
 
+    /// <summary>How far an angle turned from another, in degrees from -180 to 180.</summary>
+    public static float Turned(float from, float to) => ((to - from) % 360 + 540) % 360 - 180;
+
     public static string[] Texts(string under) =>
         All<TMPro.TMP_Text>().Where(t => t.transform.parent?.name == under || t.name == under).Select(t => t.text).ToArray();
 }
