@@ -55,7 +55,7 @@ public static class Host
             case "wait": Run(float.Parse(argument)); break;
             case "down": Input.SetKey(Key(argument), true); break;
             case "up": Input.SetKey(Key(argument), false); break;
-            case "tap": Input.SetKey(Key(argument), true); Frame(); Input.SetKey(Key(argument), false); break;
+            case "tap": Input.SetKey(Key(argument), true); Frame(); Input.SetKey(Key(argument), false); Frame(); break;
             case "mouse":
                 float[] xy = argument.Split(' ').Select(float.Parse).ToArray();
                 Input.mousePosition = new Vector3(xy[0], xy[1], 0);
@@ -98,7 +98,7 @@ public static class Host
             Console.WriteLine("items: " + string.Join(", ", ItemManager.Instance.GetAllItems().Select(i => i.Key + " x" + i.Value)));
         Console.WriteLine("time scale: " + Time.timeScale);
         Console.WriteLine("canvases: " + string.Join(", ", Showing<Canvas>().Select(c => c.name)));
-        foreach (Graphic graphic in Showing<Graphic>().Where(g => g.enabled))
+        foreach (Graphic graphic in Showing<Graphic>().Where(g => g.enabled && g.color.a > 0))
             Console.WriteLine($"  {graphic.name}: " + (graphic is TMP_Text text ? "\"" + text.text + "\"" : (graphic as Image)?.sprite?.name));
     }
 }

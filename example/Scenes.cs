@@ -47,10 +47,7 @@ public static class Scenes
 
     static void Tutorial()
     {
-        Managers();
-        GameUI();
-        Obj("PlayerSpawn").AddComponent<PlayerSpawn>().player = Prefabs.Player;
-
+        Level();
         GameObject grid = Obj("Grid");
         Tilemap floor = Add<Tilemap>(Obj("Floor", grid));
         Add<WakableTileGenerator>(floor.gameObject, w =>
@@ -73,10 +70,7 @@ public static class Scenes
 
     static void Stage()
     {
-        Managers();
-        GameUI();
-        Obj("PlayerSpawn").AddComponent<PlayerSpawn>().player = Prefabs.Player;
-
+        Level();
         GameObject grid = Obj("Grid");
         Tilemap corridors = Add<Tilemap>(Obj("Corridors", grid));
         Tilemap walkable = Add<Tilemap>(Obj("Walkable", grid));
@@ -112,9 +106,12 @@ public static class Scenes
         return canvas;
     }
 
-    /// <summary>The cameras, the HUD, the inventory, pause and curse menus, the map and the cursor.</summary>
-    static void GameUI()
+    /// <summary>What a level holds beside its floor: the managers, the player's spawn, the cameras,
+    /// the HUD, the inventory, pause and curse menus, the map and the cursor.</summary>
+    static void Level()
     {
+        Managers();
+        Obj("PlayerSpawn").AddComponent<PlayerSpawn>().player = Prefabs.Player;
         Camera mainCamera = MainCamera(out GameObject cameraObject);
         GameObject loading = Canvas("LoadingScreen", cameraObject, false);
         Add<Image>(loading, i => i.sprite = Art("LoadingScreen"));

@@ -116,6 +116,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        /// <summary>The fixed screen, in pixels.</summary>
         public const float ScreenWidth = 1920, ScreenHeight = 1080;
         public float orthographicSize = 5;
 
@@ -126,13 +127,6 @@ namespace UnityEngine
             float unitsPerPixel = orthographicSize / (ScreenHeight / 2);
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x - ScreenWidth / 2) * unitsPerPixel, c.y + (p.y - ScreenHeight / 2) * unitsPerPixel, c.z + p.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            float pixelsPerUnit = (ScreenHeight / 2) / orthographicSize;
-            Vector3 c = transform.position;
-            return new Vector3(ScreenWidth / 2 + (p.x - c.x) * pixelsPerUnit, ScreenHeight / 2 + (p.y - c.y) * pixelsPerUnit, p.z - c.z);
         }
     }
 }

@@ -17,9 +17,6 @@ namespace UnityEngine
         public Quaternion localRotation { get => rotation0; set { rotation0 = value; Engine.version++; } }
         public Vector3 localScale { get => scale0; set { scale0 = value; Engine.version++; } }
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-
         /// <summary>Setting the parent keeps the world position, rotation and scale, as in Unity.</summary>
         public Transform parent
         {
@@ -60,13 +57,13 @@ namespace UnityEngine
             set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
-        public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
+        internal Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 local = Quaternion.Inverse(rotation) * (point - position);
             Vector3 scale = lossyScale;

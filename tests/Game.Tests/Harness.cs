@@ -42,8 +42,10 @@ static class H
     /// <summary>The mouse over a world point, as the main camera shows it.</summary>
     public static void Mouse(float x, float y)
     {
-        Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
-        Input.mousePosition = new Vector3(screen.x, screen.y, 0);
+        Camera camera = Camera.main;
+        float pixelsPerUnit = Camera.ScreenHeight / 2 / camera.orthographicSize;
+        Vector3 c = camera.transform.position;
+        Input.mousePosition = new Vector3(Camera.ScreenWidth / 2 + (x - c.x) * pixelsPerUnit, Camera.ScreenHeight / 2 + (y - c.y) * pixelsPerUnit, 0);
     }
 
     /// <summary>A script's private field, read as the inspector's debug view shows it.</summary>

@@ -140,12 +140,14 @@ public class PlayerTests
         H.Start("Tutorial");
         H.Give("Croissant");
         H.Give("Baguette", 2);
-        H.Run(0.1f);
+        H.Run(0.3f);
         Assert.False(H.Get<SwordControl>().enabled);
         Vector3 p = H.Player.transform.position;
         H.Mouse(p.x + 3, p.y);
         H.Key(KeyCode.Mouse0, true);
-        H.Run(0.5f);
+        H.Run(0.1f);
+        Assert.Null(H.Get<SwordHit>());
+        H.Run(0.4f);
         Assert.Equal(1.25f, H.Get<ChargeBarScript>().ChargeBarSprite.transform.localScale.x, 0.1f);
         H.Key(KeyCode.Mouse0, false);
         H.Run(0.1f);
