@@ -53,6 +53,7 @@ public class DungeonTests
         Assert.True(door.Find("DoorClosed").gameObject.activeSelf);
         Assert.False(door.Find("DoorOpened").gameObject.activeSelf);
         Assert.Equal("Door", door.tag);
+        Assert.Single(H.All<Turret>());
         H.Run(3);
         EnemyHealth[] enemies = H.All<Turret>().Select(t => t.GetComponent<EnemyHealth>()).ToArray();
         Assert.InRange(enemies.Length, 2, 3);
