@@ -31,20 +31,8 @@ public static class Host
         Frame();
     }
 
-    /// <summary>One frame; the main camera follows the player, as the scene's follow camera does.</summary>
-    public static void Frame()
-    {
-        Engine.Step(FrameTime);
-        GameObject player = GameObject.FindGameObjectWithTag("Player");
-        GameObject mainCamera = GameObject.Find("Main Camera");
-        if (player != null && mainCamera != null)
-            mainCamera.transform.position = new Vector3(player.transform.position.x, player.transform.position.y, -10);
-    }
-
-    public static void Run(float seconds)
-    {
-        for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Frame();
-    }
+    public static void Frame() => Engine.Step(FrameTime);
+    public static void Run(float seconds) => Engine.Run(seconds, FrameTime);
 
     public static void Command(string line)
     {

@@ -31,6 +31,7 @@ public static class Scenes
     static Camera MainCamera(out GameObject cameraObject)
     {
         cameraObject = Obj("Main Camera", tag: "MainCamera");
+        Add<FollowCamera>(cameraObject);
         return Add<Camera>(cameraObject);
     }
 

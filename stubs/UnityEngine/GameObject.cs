@@ -83,7 +83,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; private set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         internal bool awoken, started;
 

@@ -52,7 +52,7 @@ public class DungeonTests
         H.Run(0.1f);
         Assert.True(door.Find("DoorClosed").gameObject.activeSelf);
         Assert.False(door.Find("DoorOpened").gameObject.activeSelf);
-        Assert.Equal("Door", door.tag);
+        Assert.Equal("Door", door.gameObject.tag);
         Assert.Single(H.All<Turret>());
         H.Run(3);
         EnemyHealth[] enemies = H.All<Turret>().Select(t => t.GetComponent<EnemyHealth>()).ToArray();
