@@ -21,7 +21,8 @@ public static class Host
         while ((line = Console.ReadLine()) != null) Command(line.Trim());
     }
 
-    /// <summary>A clean start in the named scene, after its first frame.</summary>
+    /// <summary>A clean start in the named scene: returns once the scene is loaded and woken, before
+    /// its first Start and Update.</summary>
     public static void Start(string scene)
     {
         Engine.Reset();

@@ -15,15 +15,17 @@ public class EnemyHealth : MonoBehaviour
     }
 
     /// <summary>
-    /// The enemy dies once health drops to zero or below.
+    /// The enemy dies once health drops to zero or below: only the hit that takes it there from
+    /// above zero kills it, so it dies once.
     /// </summary>
     public void TakeDamage(float damage)
     {
+        bool wasAlive = currentHealth > 0;
         currentHealth -= damage;
         
 
         
-        if (currentHealth <= 0)
+        if (wasAlive && currentHealth <= 0)
         {
             Die();
         }

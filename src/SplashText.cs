@@ -16,11 +16,12 @@ public class SplashText : MonoBehaviour {
     public float fadeOutDuration = 1.0f;
 
     /// <summary>
-    /// Static, so the queue and busy flag are shared by every instance and survive scene changes
-    /// until ResetSplashQueue.
+    /// Static, so the queue and busy flag are shared by every instance. The queue survives scene
+    /// changes until ResetSplashQueue; the flag is cleared when the instance showing a card goes.
     /// </summary>
     private static Queue<SplashInfo> splashQueue = new Queue<SplashInfo>();
     private static bool isDisplaying = false;
+    private bool showsCard = false;
 
     void Start() {
         // Initialize alpha to 0 for all elements
@@ -53,6 +54,7 @@ public class SplashText : MonoBehaviour {
         // Stays true through the fade in, the hold and the fade out, so the next card waits for
         // all three.
         isDisplaying = true;
+        showsCard = true;
         float elapsedTime = 0f;
 
         while (elapsedTime < fadeInDuration) {
@@ -81,6 +83,14 @@ public class SplashText : MonoBehaviour {
             yield return null;
         }
         isDisplaying = false;
+        showsCard = false;
+    }
+
+    void OnDestroy() {
+        // The card's coroutine goes with this object, so it can no longer clear the flag itself.
+        if (showsCard) {
+            isDisplaying = false;
+        }
     }
 
     void SetAlpha(Graphic graphic, float alpha) {

@@ -35,6 +35,7 @@ public class SwordHit : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
+        Update(); // The first touch may come before the first Update, so the rage is read here too.
         EnemyHealth enemy = other.GetComponent<EnemyHealth>();
         BossEnemy boss = other.GetComponent<BossEnemy>();
         string itemDamageUp = "DamageUp";

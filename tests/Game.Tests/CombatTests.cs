@@ -174,7 +174,9 @@ public class CombatTests
     {
         H.Start("Tutorial");
         H.Give("Shield", 2);
-        H.Spawn(Prefabs.Turret, 20, 0).GetComponent<EnemyHealth>().TakeDamage(10);
+        EnemyHealth killed = H.Spawn(Prefabs.Turret, 20, 0).GetComponent<EnemyHealth>();
+        H.Run(0.05f);
+        killed.TakeDamage(10);
         H.Run(0.1f);
         ShieldDestroy[] shields = H.All<ShieldDestroy>();
         Assert.Equal(new[] { 0f, 120, -120 }, shields.Select(s => (float)System.Math.Round(H.Angle(s.transform.parent))));
@@ -242,7 +244,9 @@ public class CombatTests
     {
         H.Start("Tutorial");
         H.Give("Blades");
-        H.Spawn(Prefabs.Turret, 20, 0).GetComponent<EnemyHealth>().TakeDamage(10);
+        EnemyHealth killed = H.Spawn(Prefabs.Turret, 20, 0).GetComponent<EnemyHealth>();
+        H.Run(0.05f);
+        killed.TakeDamage(10);
         H.Run(0.1f);
         Transform blade = H.Get<SmolBladeDamage>().transform;
         Assert.Equal(2, Vector3.Distance(blade.position, H.Player.transform.position), 3);

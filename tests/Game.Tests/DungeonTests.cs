@@ -58,8 +58,15 @@ public class DungeonTests
         EnemyHealth[] enemies = H.All<Turret>().Select(t => t.GetComponent<EnemyHealth>()).ToArray();
         Assert.InRange(enemies.Length, 2, 3);
         Assert.All(enemies, e => Assert.Contains(e.transform.position, room.GetComponent<Room>().spawnPoints.Select(p => p.position)));
-        foreach (EnemyHealth enemy in enemies.Skip(1)) enemy.TakeDamage(100);
+        foreach (EnemyHealth enemy in enemies.Skip(2)) enemy.TakeDamage(100);
+        int defeats = 0;
+        enemies[1].OnDefeated += () => defeats++;
+        enemies[1].TakeDamage(5);
+        H.PlaceAt(enemies[1].gameObject, 100, 120);
+        H.Spawn(Prefabs.Explosion, 100, 120);
+        H.Spawn(Prefabs.Explosion, 100, 120);
         H.Run(0.1f);
+        Assert.Equal(1, defeats);
         Assert.True(door.Find("DoorClosed").gameObject.activeSelf);
         enemies[0].TakeDamage(100);
         H.Run(0.1f);

@@ -211,9 +211,9 @@ public class PlayerTests
         H.Run(1.2f);
         Vector3 p = H.Player.transform.position;
         H.Mouse(p.x + 3, p.y);
-        H.Hold(KeyCode.Mouse0, item == "Croissant" ? 1.2f : 0.02f);
         GameObject turret = H.Spawn(Prefabs.Turret, 1.5f, 0.8f);
         turret.GetComponent<EnemyHealth>().maxHealth = 20;
+        H.Hold(KeyCode.Mouse0, item == "Croissant" ? 1.2f : 0.02f);
         H.Run(0.05f);
         Assert.Equal(20 - damage, H.Field<float>(turret.GetComponent<EnemyHealth>(), "currentHealth"), 3);
     }

@@ -208,5 +208,11 @@ public class UiTests
         SplashText.ResetSplashQueue();
         H.Run(8);
         Assert.Equal("Second", splash.titleText.text);
+        SplashText.EnqueueSplashText("Fourth", "", null);
+        SplashText.EnqueueSplashText("Fifth", "", null);
+        H.Run(0.5f);
+        H.Health.TakeDamage(20);
+        H.Run(0.5f);
+        Assert.Equal("Fifth", H.Get<SplashText>().titleText.text);
     }
 }
