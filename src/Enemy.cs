@@ -6,7 +6,11 @@ public class Enemy : MonoBehaviour
 
     void Start()
     {
-        enemySpawner = FindObjectOfType<EnemySpawner>();
+        // A spawner hands itself to the enemies it makes; only others look one up.
+        if (enemySpawner == null)
+        {
+            enemySpawner = FindObjectOfType<EnemySpawner>();
+        }
         
     }
 

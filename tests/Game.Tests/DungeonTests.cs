@@ -102,5 +102,16 @@ public class DungeonTests
         enemies[0].GetComponent<EnemyHealth>().TakeDamage(5);
         H.Run(0.1f);
         Assert.True(H.Triggered(gate, "Open"));
+
+        GameObject otherGate = new GameObject("OtherGate");
+        otherGate.AddComponent<Animator>();
+        EnemySpawner other = new GameObject("OtherSpawner").AddComponent<EnemySpawner>();
+        other.transform.parent = otherGate.transform;
+        other.enemyPrefab = Prefabs.Dummy;
+        other.numberOfEnemies = 1;
+        H.Run(0.1f);
+        H.Get<Enemy>().GetComponent<EnemyHealth>().TakeDamage(5);
+        H.Run(0.1f);
+        Assert.True(H.Triggered(otherGate, "Open"));
     }
 }
