@@ -69,9 +69,9 @@ public class PlayerDash : MonoBehaviour
         string SlowdownDash = "SlowdownDash";
         int SlowdownCount = ItemManager.Instance.GetItemCount(SlowdownDash);
         
-        // Each SlowdownDash slows the game by 10% during the dash. At 10 or more the scale reaches
-        // zero or below, a value Unity rejects.
-        Time.timeScale = 1 - (0.1f * SlowdownCount);
+        // Each SlowdownDash slows the game by 10% during the dash, down to a tenth of normal speed
+        // at 9 or more, so the scale never reaches zero.
+        Time.timeScale = 1 - (0.1f * Mathf.Min(SlowdownCount, 9));
         
         isDashing = true;
     }

@@ -87,6 +87,16 @@ public class PlayerTests
         H.Run(0.2f);
         H.Tap(KeyCode.LeftShift);
         Assert.True(dash.CheckDash());
+        H.Run(0.5f);
+        H.Give("SlowdownDash", 8);
+        H.Key(KeyCode.W, false);
+        H.Run(1.5f);
+        H.Key(KeyCode.S, true);
+        H.Tap(KeyCode.LeftShift);
+        H.Key(KeyCode.S, false);
+        Assert.Equal(0.1f, Time.timeScale, 3);
+        H.Run(2.5f);
+        Assert.Equal(1, Time.timeScale);
     }
 
     static Transform ClickRightOfThePlayer()
