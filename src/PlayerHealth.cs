@@ -159,7 +159,7 @@ private bool isCursed = false;
             {
                 
                 if(ItemManager.Instance.GetItemCount("HammerTime") > 0){
-                    Heal(maxHealth);
+                    HealToMax();
                     ItemManager.Instance.RemoveItems("HammerTime", 1);
                     CurseAll();
 

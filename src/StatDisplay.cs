@@ -46,6 +46,11 @@ public class StatDisplay : MonoBehaviour
             // Croissants multiply rather than add: 4 damage and 2 Croissants give 4*1.5*2 = 12.
             damage = (((damage)*1.5f)) * (ItemManager.Instance.GetItemCount("Croissant") );
         }
+        // As on the sword, every hit deals at least 1.
+        if (damage < 1)
+        {
+            damage = 1;
+        }
         speed = player.GetComponent<control>().runSpeed;
         // With a Croissant the shown attack speed is the charge time; otherwise it is the sword
         // cooldown.
