@@ -389,8 +389,8 @@ IEnumerator RageTimer()
         string mindshield = "Peace";
         int mindshieldCount = ItemManager.Instance.GetItemCount(mindshield);
 
-        string rage = "Rage";
-        int ragecount = ItemManager.Instance.GetItemCount(rage);
+        string rageItem = "Rage";
+        int ragecount = ItemManager.Instance.GetItemCount(rageItem);
 
         if (mindshieldCount != 0)
         {

@@ -7,7 +7,7 @@ using UnityEngine;
 public class PlayerSpawn : MonoBehaviour
 {
     public GameObject player; // Reference to the GameObject to spawn
-    private GameObject palyer; // Reference to the spawned GameObject
+    private GameObject spawnedPlayer; // Reference to the spawned GameObject
     private bool moved;
 
     void Awake()
@@ -23,8 +23,8 @@ public class PlayerSpawn : MonoBehaviour
     {
 
         if(!moved){
-            palyer = Instantiate(player, this.gameObject.transform.position, Quaternion.identity);
-            palyer.transform.position = this.gameObject.transform.position; // Spawn at the GameObject's position
+            spawnedPlayer = Instantiate(player, this.gameObject.transform.position, Quaternion.identity);
+            spawnedPlayer.transform.position = this.gameObject.transform.position; // Spawn at the GameObject's position
             moved = true;
         }
     }

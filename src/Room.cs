@@ -134,9 +134,9 @@ public class Room : MonoBehaviour
                     }
                 }
 
-        foreach (GameObject object2 in DisableAfterClear)
+        foreach (GameObject clearedObject in DisableAfterClear)
                 {
-                    object2.SetActive(false);
+                    clearedObject.SetActive(false);
                 }
     }
 
@@ -151,7 +151,7 @@ public class Room : MonoBehaviour
     [SerializeField] private float radiuss = 30f;
 
 
-    public float getRadiussy()
+    public float getRadius()
     {
         return radiuss;
     }

@@ -241,15 +241,15 @@ public class RoomMovement : MonoBehaviour
     private void DrawPathBetweenRooms(Vector3 startPosition, Vector3 endPosition)
     {
         // Convert world coordinates to grid coordinates
-        int w = walkableTileMap.WorldToCell(startPosition).x + offsetXGrid;
-        int z = walkableTileMap.WorldToCell(startPosition).y + offsetYGrid;
+        int startX = walkableTileMap.WorldToCell(startPosition).x + offsetXGrid;
+        int startY = walkableTileMap.WorldToCell(startPosition).y + offsetYGrid;
 
-        int a = walkableTileMap.WorldToCell(endPosition).x + offsetXGrid;
-        int b = walkableTileMap.WorldToCell(endPosition).y + offsetYGrid;
+        int endX = walkableTileMap.WorldToCell(endPosition).x + offsetXGrid;
+        int endY = walkableTileMap.WorldToCell(endPosition).y + offsetYGrid;
         
 
         // check if coordinates are out of bounds
-        if (w < 0 || z < 0 || a < 0 || b < 0 || w >= GridXSize || z >= GridYSize || a >= GridXSize || b >= GridYSize) {
+        if (startX < 0 || startY < 0 || endX < 0 || endY < 0 || startX >= GridXSize || startY >= GridYSize || endX >= GridXSize || endY >= GridYSize) {
             Debug.Log("Out of bounds");
             return;
         }
@@ -266,13 +266,13 @@ public class RoomMovement : MonoBehaviour
         }
 
         // Check for walkable status 
-        if (!pathFinding.GetNode(w, z).isWalkable || !pathFinding.GetNode(a, b).isWalkable) {
+        if (!pathFinding.GetNode(startX, startY).isWalkable || !pathFinding.GetNode(endX, endY).isWalkable) {
             Debug.Log("Start or end not walkable");
             return;
         }
 
         // Generate path
-        List<PathNode> path = pathFinding.FindPath(w, z, a, b);
+        List<PathNode> path = pathFinding.FindPath(startX, startY, endX, endY);
 
         if (path == null) {
             return;    

@@ -171,8 +171,8 @@ public class RulerBackshield : MonoBehaviour
         CreateShield = true;
     }
 
-    public void LowerDurability(int X)
+    public void LowerDurability(int amount)
     {
-        shieldDurability -= X;
+        shieldDurability -= amount;
     }
 }

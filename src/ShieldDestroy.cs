@@ -18,9 +18,9 @@ public class ShieldDestroy : MonoBehaviour
 
 
 
-    public void LowerDurability(int X)
+    public void LowerDurability(int amount)
     {
-        shieldDurability -= X;
+        shieldDurability -= amount;
     }
 
 

@@ -68,14 +68,14 @@ public class StatDisplay : MonoBehaviour
     }
 }
 
-    void UpdateStatUI(float x, float y, float z, float a, float b)
+    void UpdateStatUI(float damage, float speed, float attackSpeed, float dashSpeed, float cooldown)
     {
-        DamageText.text = $"{x}";
-        SpeedText.text = $"{y}";
-        AttackSpeedText.text = $"{z}";
-        DashSpeedText.text = $"{a}";
+        DamageText.text = $"{damage}";
+        SpeedText.text = $"{speed}";
+        AttackSpeedText.text = $"{attackSpeed}";
+        DashSpeedText.text = $"{dashSpeed}";
         // Only the cooldown carries a seconds suffix.
-        CooldownText.text = $"{b} S";
+        CooldownText.text = $"{cooldown} S";
 
 
     }

@@ -11,8 +11,8 @@ public class SwordStyle : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        string itemCount = "Croissant";
-        int currentCount = ItemManager.Instance.GetItemCount(itemCount);
+        string itemName = "Croissant";
+        int currentCount = ItemManager.Instance.GetItemCount(itemName);
         if (currentCount > 0)
         {
             swordController.enabled = false;

@@ -69,6 +69,6 @@ public class MapTests
         H.Run(0.2f);
         Assert.False(cactus.activeSelf);
         Assert.Equal(25, Prefabs.TurretRoom.GetComponent<RoomRadius>().GetRoomRadius());
-        Assert.Equal(30, Prefabs.TurretRoom.GetComponent<Room>().getRadiussy());
+        Assert.Equal(30, Prefabs.TurretRoom.GetComponent<Room>().getRadius());
     }
 }
