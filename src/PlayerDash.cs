@@ -87,7 +87,7 @@ public class PlayerDash : MonoBehaviour
 
         Vector2 dashVelocity = dashDirection * scaledDashSpeed;
 
-        transform.Translate((Vector3)dashVelocity, Space.World);
+        transform.Translate(dashVelocity, Space.World);
     }
     else
     {

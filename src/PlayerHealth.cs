@@ -356,9 +356,7 @@ IEnumerator RageTimer()
     private void TriggerSplashText()
     {
 
-        GameObject splashTextInstance = Instantiate(splashTextPrefab, transform.position, Quaternion.identity);
-
-        SplashText splashTextScript = splashTextInstance.GetComponent<SplashText>();
+        Instantiate(splashTextPrefab, transform.position, Quaternion.identity);
 
 
         // SplashText shows its messages from a shared queue; the spawned instance is never used
@@ -379,7 +377,7 @@ IEnumerator RageTimer()
                 Vector3 scatterOffset = new Vector3(UnityEngine.Random.Range(-5f, 5f), UnityEngine.Random.Range(-5f, 5f), 0f);
 
                 // Spawn meteorite at player's position with random offset
-                GameObject spawnedMeteorite = Instantiate(meteoritePrefab, (transform.position + scatterOffset), Quaternion.identity);
+                Instantiate(meteoritePrefab, (transform.position + scatterOffset), Quaternion.identity);
             }
         }
     }
@@ -398,7 +396,7 @@ IEnumerator RageTimer()
             if(ragecount >= 1){
                 return;
             }
-            GameObject spawnedshield = Instantiate(mindShieldPrefab, PlayerObject.position, PlayerObject.rotation);
+            Instantiate(mindShieldPrefab, PlayerObject.position, PlayerObject.rotation);
 
         }
 

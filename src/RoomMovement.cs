@@ -133,7 +133,6 @@ public class RoomMovement : MonoBehaviour
 
         // Set the bounds of the walkable area
         BoundsInt bounds = walkableTileMap.cellBounds;
-        TileBase[] allTiles = walkableTileMap.GetTilesBlock(bounds);
 
         Debug.Log("Bounds: " + bounds.x + " " + bounds.y + " " + bounds.xMax + " " + bounds.yMax);
 
@@ -449,8 +448,8 @@ public class RoomMovement : MonoBehaviour
                             Debug.Log("Room " + (roomCount + 1).ToString("000") + " colided with another room" + roomParent.name);
 
                             // Calculate the distance and direction to move the room away from the colliding object
-                            Vector2 moveDirection = (Vector2)(collider.transform.position - center).normalized;
-                            float moveMagnitude = Vector2.Distance((Vector2)collider.transform.position, (Vector2)center);
+                            Vector2 moveDirection = (collider.transform.position - center).normalized;
+                            float moveMagnitude = Vector2.Distance(collider.transform.position, center);
                             // The extra 0.5 keeps the step above zero when the two centres
                             // coincide.
                             moveMagnitude += 0.5f;

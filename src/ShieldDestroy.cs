@@ -12,8 +12,7 @@ public class ShieldDestroy : MonoBehaviour
         public GameObject DestroyWhat;
         void Start()
         {
-           int count = ItemManager.Instance.GetItemCount("Shield");
-        shieldDurability = count;
+        shieldDurability = ItemManager.Instance.GetItemCount("Shield");
         }
 
 
