@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 23 to 32: enemies, explosions, turrets, projectiles, the boss and the player's shields and blades.</summary>
+/// <summary>Enemies, explosions, turrets, projectiles, the boss and the player's shields and blades.</summary>
 public class CombatTests
 {
     static float HealthOf(GameObject enemy) => H.Field<float>(enemy.GetComponent<EnemyHealth>(), "currentHealth");

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Tilemaps;
 using Xunit;
 
-/// <summary>Jobs 19 to 22: the dungeon, fighting a room, the floor and the spawner door.</summary>
+/// <summary>The dungeon, fighting a room, the floor and the spawner door.</summary>
 public class DungeonTests
 {
     [Fact]

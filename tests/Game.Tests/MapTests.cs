@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 33 to 36: the map and its marker, pillars, the player's spawn and the small parts.</summary>
+/// <summary>The map and its marker, pillars, the player's spawn and the small parts.</summary>
 public class MapTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6 to 11: moving, dashing, the sword, the charge attack, hits and the player's health.</summary>
+/// <summary>Moving, dashing, the sword, the charge attack, hits and the player's health.</summary>
 public class PlayerTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 1 to 5: the menu, the tutorial's end, the reset, the saved health and the pause.</summary>
+/// <summary>The menu, the tutorial's end, the reset, the saved health and the pause.</summary>
 public class SceneTests
 {
     static string Scene => SceneManager.GetActiveScene().name;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 12 to 18: hearts, stats, inventory, interacting, cursing, pickups and title cards.</summary>
+/// <summary>Hearts, stats, inventory, interacting, cursing, pickups and title cards.</summary>
 public class UiTests
 {
     [Fact]
